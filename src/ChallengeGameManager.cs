@@ -88,6 +88,7 @@ public class ChallengeGameManager : MonoBehaviour
 	
 	public void ChallengeGameOver(string status)
 	{
+		TimerScript.stop = true;
 		DisAbleAllPlayers();
 
 		if(status == "win") {

@@ -19,6 +19,7 @@ public class ChallengeUIManager : MonoBehaviour
 
 	void Start()
 	{
+		_audioSource = GetComponents<AudioSource>();
 		showInstructions();
 	} 
 	public void OnPause()
@@ -51,6 +52,7 @@ public class ChallengeUIManager : MonoBehaviour
 
 	public void PlayClip(int Clipno)
 	{
+		_audioSource[0].PlayOneShot(_audioClip[Clipno]);
 	}
  	public void showInstructions()
 	{
