@@ -22,7 +22,6 @@ public static class Program
 	{
 		var action = line.Split(' ');
 		var ui = Manager.ChallengeUIMan;
-		var rings = Manager.activeLevel.transform.GetChild(0);
 		switch(action[0]) {
 			case "close": ui.CloseDialog(); break;
 			case "pause": ui.OnPause(); break;
@@ -31,6 +30,7 @@ public static class Program
 			case "home": ui.GotoHome(); break;
 			case "throttle": Manager.throttle.GetComponent<Scrollbar>().value = float.Parse(action[1]); break;
 			case "ring":
+				var rings = Manager.activeLevel.transform.GetChild(0);
 				if(rings.childCount > 0)
 					Manager.activePlayer.SendMessage("OnTriggerEnter", rings.GetChild(0).GetComponent<Collider>());
 				break;

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: the members the scripts call, and its own frame loop (Engine).
+// Stand-in for the Unity engine, with its own frame loop (Engine).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -120,7 +120,7 @@ public static class PlayerPrefs
 	public static void SetInt(string key, int value) => values[key] = value;
 }
 
-/// <summary>The stand-in's own part, for the host: frames and fresh scenes.</summary>
+/// <summary>The stand-in's own part: frames and fresh scenes.</summary>
 public static class Engine
 {
 	public static string sceneAsked;

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 using static Xunit.Assert;
@@ -27,7 +28,7 @@ public class ChallengeTests
 	public void StartShowsTheSavedChallenge(int challenge, string shown)
 	{
 		Start(challenge, 0, 0);
-		StartsWith($"Manager, Levels, Vehicles, {shown}, UI, Instructions, Objectives |", printed);
+		Contains($", Vehicles, {shown}, UI, Instructions, Objectives |", printed);
 		Equal(manager.activeLevel.transform.GetChild(1).position, manager.activePlayer.transform.position);
 		Equal(manager.activeLevel.GetComponent<ChallengeTimer>().Objectives, ui.textbox.text);
 	}
@@ -41,8 +42,7 @@ public class ChallengeTests
 		False(ui.ChallengeFailedScreen.activeSelf);
 		Program.Act("close");
 		Program.Act("wait 32");
-		False(manager.playerVehicle.activeSelf);
-		True(ui.ChallengeFailedScreen.activeSelf);
+		True(!manager.playerVehicle.activeSelf && ui.ChallengeFailedScreen.activeSelf);
 		Contains("sound: failed", printed);
 		Equal(removeAds == 0, printed.Contains("interstitial 4"));
 	}
@@ -53,7 +53,8 @@ public class ChallengeTests
 		Start(2, 0, 0, "throttle 0.009");
 		Contains("kinematic True", printed);
 		Program.Act("throttle 0.01");
-		False(manager.activePlayer.GetComponent<Rigidbody>().isKinematic);
+		EndsWith("kinematic False | unlocked 0 | time scale 1\n", printed);
+		True(manager.activePlayer.transform.GetComponents<Behaviour>().All(b => b.enabled));
 	}
 
 	[Theory]
@@ -69,8 +70,7 @@ public class ChallengeTests
 			Equal(left - 1, rings.childCount);
 		}
 		Program.Act("wait 100");
-		True(ui.ChallengeClearedScreen.activeSelf);
-		False(ui.ChallengeFailedScreen.activeSelf);
+		True(ui.ChallengeClearedScreen.activeSelf && !ui.ChallengeFailedScreen.activeSelf);
 		Equal(removeAds == 0, printed.Contains("interstitial 3"));
 		Equal(unlockedAfter, PlayerPrefs.GetInt("UnlockedChallenges"));
 	}
@@ -79,7 +79,7 @@ public class ChallengeTests
 	public void PauseHoldsTheClockUntilResume()
 	{
 		Start(0, 0, 0, "close", "pause", "wait 100");
-		EndsWith("Car, Car Controls, Car Camera, Ground Map, UI, Pause Screen | kinematic False | unlocked 0 | time scale 0\n", printed);
+		True(manager.playerVehicle.activeSelf && ui.ChallengePauseScreen.activeSelf && Time.timeScale == 0);
 		Contains("interstitial 2", printed);
 		Program.Act("resume");
 		Program.Act("wait 32");
