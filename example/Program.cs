@@ -35,7 +35,7 @@ public static class Program
 					Manager.activePlayer.SendMessage("OnTriggerEnter", rings.GetChild(0).GetComponent<Collider>());
 				break;
 			case "wait":
-				for(float time = 0; time < float.Parse(action[1]); time += 0.1f)
+				for(var left = float.Parse(action[1]); left > 0; left -= 0.1f)
 					Engine.Frame(0.1f);
 				break;
 		}
