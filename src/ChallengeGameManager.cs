@@ -93,7 +93,6 @@ public class ChallengeGameManager : MonoBehaviour
 
 		if(status == "win") {
 			Invoke("CallLevelCleared",0.3f);
-			ChallengeUIMan.LevelclearedScreen();
 			// Unlocks the next challenge only when the highest unlocked one is cleared, and never
 			// past index 3. For example, unlocked 1 and active 1 becomes 2. Replaying 0 changes
 			// nothing.
